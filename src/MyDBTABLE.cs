@@ -271,6 +271,8 @@ public class 收支明细 : System.Windows.Forms.Form {
 		this.shouru.ForeColor = System.Drawing.Color.Blue;
 		this.shouru.Name = "shouru";
 		this.shouru.Size = new System.Drawing.Size(130, 41);
+		// Mono lays a ToolStripTextBox out at the width of its text; the minimum keeps the designed width
+		this.shouru.TextBox.MinimumSize = new System.Drawing.Size(130, 0);
 		// 
 		// toolStripLabel4
 		// 
@@ -284,6 +286,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 		this.zhichu.ForeColor = System.Drawing.Color.Red;
 		this.zhichu.Name = "zhichu";
 		this.zhichu.Size = new System.Drawing.Size(130, 41);
+		this.zhichu.TextBox.MinimumSize = new System.Drawing.Size(130, 0);
 		// 
 		// toolStripLabel1
 		// 
@@ -324,6 +327,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 		this.zhaiyao.MaxLength = 18;
 		this.zhaiyao.Name = "zhaiyao";
 		this.zhaiyao.Size = new System.Drawing.Size(100, 41);
+		this.zhaiyao.TextBox.MinimumSize = new System.Drawing.Size(100, 0);
 		this.zhaiyao.TextChanged += new System.EventHandler(this.zhaiyao_TextChanged);
 		// 
 		// currentUser
