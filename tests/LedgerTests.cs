@@ -267,7 +267,7 @@ namespace MyDBApp.Tests
 
 			Answering(() => Click("tbpreview"), Press(DialogResult.Cancel));
 			Assert.False(File.Exists(path));
-			Answering(() => Click("tbpreview"), saveAs, Press(DialogResult.Yes));
+			Answering(() => Click("tbpreview"), saveAs, Press(DialogResult.OK));
 			string[] lines = File.ReadAllLines(path, Encoding.GetEncoding(0));
 			Assert.Equal(4, lines.Length);
 			Assert.Equal("日期\t收支\t金额\t项目\t摘要\t备注说明", lines[0]);

@@ -310,7 +310,9 @@ namespace C1.Win.C1FlexGrid
 				RectangleF cell = new RectangleF(x, y, column.Width, height);
 				g.DrawRectangle(Pens.Gray, cell.X, cell.Y, cell.Width, cell.Height);
 				object text = row == 0 ? column.HeaderText : base.Rows[row - 1].Cells[column.Index].FormattedValue;
-				g.DrawString(Convert.ToString(text), Font, Brushes.Black, cell);
+				g.SetClip(cell);
+				PrintText(g, Convert.ToString(text), Font, cell, StringAlignment.Near);
+				g.ResetClip();
 				x += column.Width;
 			}
 			return height;
@@ -321,10 +323,18 @@ namespace C1.Win.C1FlexGrid
 			string[] parts = text.Split('\t');
 			for (int i = 0; i < parts.Length && i < 3; i++)
 			{
-				using (StringFormat format = new StringFormat { Alignment = (StringAlignment)i })
-				{
-					g.DrawString(parts[i], font, Brushes.Black, area, format);
-				}
+				PrintText(g, parts[i], font, area, (StringAlignment)i);
+			}
+		}
+
+		// Text goes to the page as outlines: Mono's printer graphics misplace and drop text that DrawString draws.
+		private static void PrintText(Graphics g, string text, Font font, RectangleF area, StringAlignment alignment)
+		{
+			using (StringFormat format = new StringFormat { Alignment = alignment })
+			using (GraphicsPath path = new GraphicsPath())
+			{
+				path.AddString(text, font.FontFamily, (int)font.Style, font.SizeInPoints * 100 / 72, area, format);
+				g.FillPath(Brushes.Black, path);
 			}
 		}
 	}
