@@ -28,7 +28,7 @@ namespace MyDBApp
 
         public static bool savetip = false;
 
-        public static void sqlexec(string sqlstr) //实现对数据库操作的方法sqlexec/
+        public static bool sqlexec(string sqlstr) //实现对数据库操作的方法sqlexec/，成功时返回true
         {
             try     // try    catch 抓取异常并处理
             {
@@ -37,20 +37,25 @@ namespace MyDBApp
                 sqlexecute.CommandType = CommandType.Text;
                 sqlexecute.Connection = Connection;
                 sqlexecute.ExecuteNonQuery();
-                sqlexecute.Dispose();        //dispose() 释放命令对象
-                // Each helper closes the shared connection after it runs, so callers have to open
-                // it again before the next call.
-                Connection.Close();
+                return true;
             }
             catch (Exception e1)
             {
                 MessageBox.Show(e1.Message.ToString(), "提示",
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return false;
+            }
+            finally
+            {
+                sqlexecute.Dispose();        //dispose() 释放命令对象
+                // Each helper closes the shared connection after it runs, so callers have to open
+                // it again before the next call.
+                Connection.Close();
             }
         }
 
-        //带参数执行数据库操作
-        private static void sqlexec(string sqlstr, params object[] values)
+        //带参数执行数据库操作，成功时返回true
+        private static bool sqlexec(string sqlstr, params object[] values)
         {
             try
             {
@@ -65,13 +70,18 @@ namespace MyDBApp
                     sqlexecute.Parameters.AddWithValue("?", value ?? DBNull.Value);
                 }
                 sqlexecute.ExecuteNonQuery();
-                sqlexecute.Dispose();
-                Connection.Close();
+                return true;
             }
             catch (Exception e1)
             {
                 MessageBox.Show(e1.Message.ToString(), "提示",
                     MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return false;
+            }
+            finally
+            {
+                sqlexecute.Dispose();
+                Connection.Close();
             }
         }
 
@@ -126,7 +136,6 @@ namespace MyDBApp
                 DataSet mydataset = new DataSet();
                 da = new OleDbDataAdapter(querystr, Connection);
                 da.Fill(mydataset);
-                Connection.Close();
                 return mydataset;
             }
             catch (Exception e)
@@ -136,6 +145,10 @@ namespace MyDBApp
                 // On failure, the caller gets null instead of an empty DataSet and has to check
                 // for it.
                 return null;
+            }
+            finally
+            {
+                Connection.Close();
             }
         }
 
@@ -149,6 +162,7 @@ namespace MyDBApp
                 string sqlstrupd = "";   //修改
                 string sqlstrdel = "";    //删除
                 List<object> delids = new List<object>();
+                bool saved = true;   //各命令是否都已执行成功
                 // A new connection is created on every save and replaces the shared static one,
                 // which the other helpers then use.
                 Connection = new OleDbConnection(dbconnstring);
@@ -208,10 +222,10 @@ namespace MyDBApp
                         // sqlexec closes the shared connection after each command, so it has to be
                         // reopened before every call.
                         Connection.Open(); //打开连接
-                        sqlexec(sqlstrins, Convert.ToString(Grid[i, 2]), Convert.ToString(Grid[i, 3]), jid, Grid[i, 5], xmid,
-                            Convert.ToString(Grid[i, 7]), Convert.ToString(Grid[i, 8]));
+                        if (!sqlexec(sqlstrins, Convert.ToString(Grid[i, 2]), Convert.ToString(Grid[i, 3]), jid, Grid[i, 5], xmid,
+                            Convert.ToString(Grid[i, 7]), Convert.ToString(Grid[i, 8]))) { saved = false; continue; }
                         // Replaces the action marker with the row number, so a second save does
-                        // not insert this row again.
+                        // not insert this row again. A row that failed keeps its marker.
                         Grid[i, 0] = i;
                         GridStyle.Grid_Col_Corlor(Grid, Color.Black, i);
                         GridStyle.Row_Color(Grid, Color.White, i);
@@ -223,8 +237,8 @@ namespace MyDBApp
                         Connection.Open(); //打开连接
                         // The values follow the placeholder order: six SET fields first, then the
                         // id for the WHERE clause last.
-                        sqlexec(sqlstrupd, Convert.ToString(Grid[i, 3]), jid, Grid[i, 5], xmid,
-                            Convert.ToString(Grid[i, 7]), Convert.ToString(Grid[i, 8]), Grid[i, 1].ToString());
+                        if (!sqlexec(sqlstrupd, Convert.ToString(Grid[i, 3]), jid, Grid[i, 5], xmid,
+                            Convert.ToString(Grid[i, 7]), Convert.ToString(Grid[i, 8]), Grid[i, 1].ToString())) saved = false;
                     }
                     else if (Grid[i, 0].ToString() == "删除" )
                     {
@@ -250,8 +264,12 @@ namespace MyDBApp
                     // rows.
                     sqlwheredel = "delete from 收支明细 where id = " + sqlstrdel;
                     Connection.Open();
-                    sqlexec(sqlwheredel, delids.ToArray());
+                    if (!sqlexec(sqlwheredel, delids.ToArray())) saved = false;
                 }
+
+                // After a failed command the grid is not reloaded, so the rows that were not
+                // written keep their markers and can be saved again.
+                if (!saved) return;
 
                 // The reload needs its own open, because the previous sqlexec closed the
                 // connection.

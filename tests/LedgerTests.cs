@@ -87,6 +87,27 @@ namespace MyDBApp.Tests
 		}
 
 		[Fact]
+		public void FailedInsertKeepsItsMarkAndTheNextRowsAreSaved()
+		{
+			Open("1", "√", "admin");
+			Click("tbQuery");
+			Click("tbadd");
+			Edit(4, 4, "收入");
+			Edit(4, 6, "奖金");
+			grid.Select(1, 3);
+			Click("tbcopy");
+
+			Assert.Equal(new[] { "提示" }, Answering(() => Click("tbsave"), Press(DialogResult.OK)));
+			Assert.Equal("插入", grid[4, 0]);
+			Assert.True(sqlAccess.savetip);
+			Assert.Equal(2L, Sql("select count(*) from 收支明细 where 摘要='十二月工资'"));
+			Edit(4, 3, "2026-12-07");
+			Click("tbsave");
+			Assert.False(sqlAccess.savetip);
+			Assert.Equal(6, grid.Rows.Count);
+		}
+
+		[Fact]
 		public void CopiedEntryIsSavedAsANewOne()
 		{
 			Open("1", "√", "admin");
