@@ -124,12 +124,12 @@ namespace MyDBApp
 				}
 				else if(value == "用户")
 				{
-					// Filtering by user never adds the current-user restriction, whatever the user
-					// type.
+					// Like the other filters, a user other than "√" sees only his own entries.
 					sqlStr = "select a.id,a.用户编号,a.日期,b.收支,a.金额,c.项目,a.摘要,a.备注说明 "+
 						"from 收支明细 a, 收支 b,收支项目 c "+
 						"where a.收支=b.id and a.项目=c.id "+
-						"and a.用户编号= "+NumericKey(key)+" order by a.id";
+						"and a.用户编号= "+NumericKey(key)+
+						(sqlAccess.usertype == "√" ? "" : " and a.用户编号= "+sqlAccess.userid)+" order by a.id";
 				}
 
 				ds = sqlAccess.selectdb(sqlStr);		// 响应按钮进行查询

@@ -261,6 +261,10 @@ namespace MyDBApp.Tests
 			Assert.Equal(2, grid.Rows.Count);
 			Assert.Equal("it's 地铁", grid[1, 7]);
 			AssertTotals(0, 20);
+			form.Dispose();
+			Open("2", "×", "user");
+			Choose("toolStripComboBox3", "admin");
+			Assert.Equal(1, grid.Rows.Count);
 		}
 
 		[Fact]
