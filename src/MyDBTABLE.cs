@@ -605,6 +605,10 @@ public class 收支明细 : System.Windows.Forms.Form {
 		{
 			MessageBox.Show(er.Message.ToString(),"提示",MessageBoxButtons.OK,MessageBoxIcon.Asterisk );
 		}
+		finally
+		{
+			g.Dispose();
+		}
 
 	}
 
@@ -614,11 +618,11 @@ public class 收支明细 : System.Windows.Forms.Form {
 	}
 
 	/// <summary>
-	/// A null cell is skipped, so typing in the overlay never fills an empty memo cell; AutoSizeRow
-	/// then refits the row to the new text.
+	/// An empty overlay leaves a null cell as it is; otherwise the text goes into the cell, and
+	/// AutoSizeRow then refits the row to the new text.
 	/// </summary>
 	private void textBox1_TextChanged(object sender, System.EventArgs e) {
-		if (c1FlexGrid1 [this.c1FlexGrid1 .Row,this.c1FlexGrid1 .Col]!=null)
+		if (c1FlexGrid1 [this.c1FlexGrid1 .Row,this.c1FlexGrid1 .Col]!=null||this.textBox1 .Text !="")
 		{
 			this.c1FlexGrid1 [this.c1FlexGrid1 .Row,this.c1FlexGrid1 .Col] =this.textBox1 .Text ;
 			c1FlexGrid1.AutoSizeRow (c1FlexGrid1.Row);
@@ -775,7 +779,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 					for (int j = 3; j <c1FlexGrid1.Cols.Count ; j++) 
 					{
 						if (j>3)	temp+="\t";
-						temp+= c1FlexGrid1[i,j].ToString().Replace("\r\n"," ");
+						temp+= System.Convert.ToString(c1FlexGrid1[i,j]).Replace("\r\n"," ");
 					}
 					sw.WriteLine(temp );
 				}
@@ -893,9 +897,8 @@ public class 收支明细 : System.Windows.Forms.Form {
 		for (int i=start;i<=end;i++)
 		{
 	
-		    // The direct decimal cast assumes every selected cell in column 5 holds a boxed
-		    // decimal; an empty or differently typed cell throws, and no handler catches it here.
-		    total+=(decimal)c1FlexGrid1[i,5]  ;
+		    // An empty amount counts as zero.
+		    total+=System.Convert.ToDecimal(c1FlexGrid1[i,5])  ;
 			this.toolStripLabel6.Text="    求和 = "+System.Convert.ToDecimal(total.ToString()).ToString ("C2")   ;
 		}
 	}

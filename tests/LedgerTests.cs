@@ -292,9 +292,10 @@ namespace MyDBApp.Tests
 
 			Answering(() => Click("tbpreview"), Press(DialogResult.Cancel));
 			Assert.False(File.Exists(path));
+			Click("tbadd");
 			Answering(() => Click("tbpreview"), saveAs, Press(DialogResult.OK));
 			string[] lines = File.ReadAllLines(path, Encoding.GetEncoding(0));
-			Assert.Equal(4, lines.Length);
+			Assert.Equal("\t\t\t\t\t", lines[4]);
 			Assert.Equal("日期\t收支\t金额\t项目\t摘要\t备注说明", lines[0]);
 			Assert.Equal(new DateTime(2026, 12, 1) + "\t收入\t100\t工资\t十二月工资\t", lines[1]);
 		}
@@ -318,12 +319,13 @@ namespace MyDBApp.Tests
 		{
 			Open("1", "√", "admin");
 			Click("tbQuery");
+			Click("tbadd");
 			grid.CurrentCell = Cell(1, 5);
-			Cell(2, 5).Selected = true;
+			Cell(4, 5).Selected = true;
 			typeof(Control).GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance)
 				.Invoke(grid, new object[] { new MouseEventArgs(MouseButtons.None, 0, 5, 5, 0) });
 
-			Assert.Equal("    求和 = " + 130m.ToString("C2"), Text("toolStripLabel6"));
+			Assert.Equal("    求和 = " + 150m.ToString("C2"), Text("toolStripLabel6"));
 		}
 
 		[Fact]
