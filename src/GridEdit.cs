@@ -60,7 +60,7 @@ namespace MyDBApp
 				return;
 			}
 			grid[row, 0] = "删除";
-			GridStyle.Grid_Col_Corlor(grid, Color.Red, row);
+			GridStyle.Grid_Col_Color(grid, Color.Red, row);
 		}
 
 		//保存并刷新合计；保存失败时标记留在网格中，savetip不清除
@@ -85,7 +85,7 @@ namespace MyDBApp
 			int row = grid.Rows.Count;
 			grid.Rows.Count = row + 1;
 			grid[row, 0] = "插入";
-			GridStyle.Grid_Col_Corlor(grid, Color.Red, row);
+			GridStyle.Grid_Col_Color(grid, Color.Red, row);
 			return row;
 		}
 	}

@@ -273,13 +273,13 @@ namespace MyDBApp
 		* 参数：Color color 传入字体颜色
 		* 参数：int rowindex 传入哪 行
 		**/
-		public static void Grid_Col_Corlor(C1.Win.C1FlexGrid.C1FlexGrid Grid,Color Colors,int rowindex)
+		public static void Grid_Col_Color(C1.Win.C1FlexGrid.C1FlexGrid Grid,Color color,int rowindex)
 		{
 			// The style is named after the colour, so each colour gets its own shared style.
 			// Calling this again with a colour already used passes that name to Styles.Add a
 			// second time.
-			CellStyle style = Grid.Styles.Add(Colors.Name.ToString());
-			style.ForeColor = Colors;
+			CellStyle style = Grid.Styles.Add(color.Name);
+			style.ForeColor = color;
 			Grid.SetCellStyle(rowindex,0,style);
 		}
 
@@ -288,16 +288,15 @@ namespace MyDBApp
 		* 功能：对网格的某一行设置颜色
 		* 参数：FlexGrid Grid 传入C1Grid对象
 		* 参数：Color color 传入行颜色
-		* 参数：int colindex 传入哪 行
+		* 参数：int rowindex 传入哪 行
 		**/
-		public static void Row_Color(C1.Win.C1FlexGrid.C1FlexGrid Grid,Color Colors,int colindex)
+		public static void Row_Color(C1.Win.C1FlexGrid.C1FlexGrid Grid,Color color,int rowindex)
 		{
-			CellStyle style = Grid.Styles.Add(Colors.Name.ToString());
-			style.BackColor = Colors;
-			// The loop starts at 1 so the fixed first column keeps its own style. The parameter
-			// holds a row index, not a column index.
+			CellStyle style = Grid.Styles.Add(color.Name);
+			style.BackColor = color;
+			// The loop starts at 1 so the fixed first column keeps its own style.
 			for(int i=1;i<Grid.Cols.Count;i++)
-				Grid.SetCellStyle(colindex,i,style);
+				Grid.SetCellStyle(rowindex,i,style);
 		}
 		#endregion
 				#region 内部枚举

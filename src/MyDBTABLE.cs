@@ -522,7 +522,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 		{
 			this.c1FlexGrid1 [e.Row ,0]="修改";
 			sqlAccess.savetip=true;
-			GridStyle . Grid_Col_Corlor(c1FlexGrid1,Color.Blue ,e.Row);
+			GridStyle . Grid_Col_Color(c1FlexGrid1,Color.Blue ,e.Row);
 			c1FlexGrid1.Cols[0].TextAlign=C1.Win.C1FlexGrid.TextAlignEnum.CenterCenter ; 
 			c1FlexGrid1.AutoSizeRow (e.Row);
 		}

@@ -227,7 +227,7 @@ namespace MyDBApp
                         // Replaces the action marker with the row number, so a second save does
                         // not insert this row again. A row that failed keeps its marker.
                         Grid[i, 0] = i;
-                        GridStyle.Grid_Col_Corlor(Grid, Color.Black, i);
+                        GridStyle.Grid_Col_Color(Grid, Color.Black, i);
                         GridStyle.Row_Color(Grid, Color.White, i);
                     }
                     else if(Grid[i, 0].ToString() == "修改")
