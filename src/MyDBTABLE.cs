@@ -18,7 +18,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 	private System.Windows.Forms.ToolStripButton tbdel;
 	private System.Windows.Forms.ToolStripButton tbsave;
 	private System.Windows.Forms.ToolStripSeparator toolStripSeparator9;
-	private System.Windows.Forms.ToolStripButton tbpreview;
+	private System.Windows.Forms.ToolStripButton tbexport;
 	private System.Windows.Forms.ToolStripButton tbprint;
 	private System.Windows.Forms.ToolStripSeparator toolStripSeparator10;
 	private System.Windows.Forms.ToolStripButton tbexit;
@@ -63,7 +63,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 		this.tbdel = new System.Windows.Forms.ToolStripButton();
 		this.tbsave = new System.Windows.Forms.ToolStripButton();
 		this.toolStripSeparator9 = new System.Windows.Forms.ToolStripSeparator();
-		this.tbpreview = new System.Windows.Forms.ToolStripButton();
+		this.tbexport = new System.Windows.Forms.ToolStripButton();
 		this.tbprint = new System.Windows.Forms.ToolStripButton();
 		this.toolStripSeparator10 = new System.Windows.Forms.ToolStripSeparator();
 		this.tbexit = new System.Windows.Forms.ToolStripButton();
@@ -100,7 +100,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 																																							this.tbdel,
 																																							this.tbsave,
 																																							this.toolStripSeparator9,
-																																							this.tbpreview,
+																																							this.tbexport,
 																																							this.tbprint,
 																																							this.toolStripSeparator10,
 																																							this.tbexit,
@@ -181,17 +181,17 @@ public class 收支明细 : System.Windows.Forms.Form {
 		this.toolStripSeparator9.Name = "toolStripSeparator9";
 		this.toolStripSeparator9.Size = new System.Drawing.Size(6, 31);
 		// 
-		// tbpreview
+		// tbexport
 		// 
-		this.tbpreview.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-		this.tbpreview.Image = ((System.Drawing.Image)(MyDBApp.Properties.Resources.excel));
-		this.tbpreview.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-		this.tbpreview.ImageTransparentColor = System.Drawing.Color.Magenta;
-		this.tbpreview.Name = "tbpreview";
-		this.tbpreview.Size = new System.Drawing.Size(28, 28);
-		this.tbpreview.Text = "toolStripButton6";
-		this.tbpreview.ToolTipText = "导出到Excel";
-		this.tbpreview.Click += new System.EventHandler(this.tbpreview_Click);
+		this.tbexport.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+		this.tbexport.Image = ((System.Drawing.Image)(MyDBApp.Properties.Resources.excel));
+		this.tbexport.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+		this.tbexport.ImageTransparentColor = System.Drawing.Color.Magenta;
+		this.tbexport.Name = "tbexport";
+		this.tbexport.Size = new System.Drawing.Size(28, 28);
+		this.tbexport.Text = "toolStripButton6";
+		this.tbexport.ToolTipText = "导出到Excel";
+		this.tbexport.Click += new System.EventHandler(this.tbexport_Click);
 		// 
 		// tbprint
 		// 
@@ -748,7 +748,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 		this.zhichu.Text =sqlAccess.zhichu  ;
 	}
 
-	private void tbpreview_Click(object sender, System.EventArgs e) {
+	private void tbexport_Click(object sender, System.EventArgs e) {
 		try 
 		{	
 			System.Windows.Forms.SaveFileDialog ld =new System.Windows.Forms.SaveFileDialog ();

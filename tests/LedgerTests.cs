@@ -290,10 +290,10 @@ namespace MyDBApp.Tests
 				Find<Button>(dialog, "Save").PerformClick();
 			};
 
-			Answering(() => Click("tbpreview"), Press(DialogResult.Cancel));
+			Answering(() => Click("tbexport"), Press(DialogResult.Cancel));
 			Assert.False(File.Exists(path));
 			Click("tbadd");
-			Answering(() => Click("tbpreview"), saveAs, Press(DialogResult.OK));
+			Answering(() => Click("tbexport"), saveAs, Press(DialogResult.OK));
 			string[] lines = File.ReadAllLines(path, Encoding.GetEncoding(0));
 			Assert.Equal("\t\t\t\t\t", lines[4]);
 			Assert.Equal("日期\t收支\t金额\t项目\t摘要\t备注说明", lines[0]);
