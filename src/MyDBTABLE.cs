@@ -425,12 +425,12 @@ public class 收支明细 : System.Windows.Forms.Form {
 			sqlAccess.Connection .Open();
 			this.toolStripComboBox3. ComboBox .DataSource =  sqlAccess.selectdb ("select id,[user] from 用户表") .Tables[0] ;
 			this.toolStripComboBox3. ComboBox .ValueMember =  "user" ; 
-			String jj="";
+			String user="";
 			for (int i=0;i<this.toolStripComboBox3.Items.Count ;i++)
 			{
 				DataRowView dr = (DataRowView)this.toolStripComboBox3.Items[i];
-				jj=dr.Row.ItemArray[1].ToString();
-				if (jj==sqlAccess.textUser) 
+				user=dr.Row.ItemArray[1].ToString();
+				if (user==sqlAccess.textUser) 
 				{
 					this.toolStripComboBox3. ComboBox .SelectedIndex=i;
 					break;
@@ -463,17 +463,17 @@ public class 收支明细 : System.Windows.Forms.Form {
 		if (sqlAccess.savetip==true) 
 		{
 			c1FlexGrid1.Select (1,0);
-			String a = MessageBox.Show("是否保存数据？\n\n点[是]保存\n\n点[否]不保存\n\n点[取消]继续编辑数据","提示",MessageBoxButtons.YesNoCancel,MessageBoxIcon.Question,MessageBoxDefaultButton.Button1).ToString() ;
-			if (a=="Yes") 
+			String answer = MessageBox.Show("是否保存数据？\n\n点[是]保存\n\n点[否]不保存\n\n点[取消]继续编辑数据","提示",MessageBoxButtons.YesNoCancel,MessageBoxIcon.Question,MessageBoxDefaultButton.Button1).ToString() ;
+			if (answer=="Yes") 
 			{
 				GridEdit . GridSave(c1FlexGrid1);
 				if (sqlAccess.savetip==true) return ;
 			}
-			else if (a=="Cancel") 
+			else if (answer=="Cancel") 
 			{
 				return;
 			}
-			else if (a=="No") 
+			else if (answer=="No") 
 			{
 				sqlAccess.savetip=false;
 			}
@@ -657,28 +657,28 @@ public class 收支明细 : System.Windows.Forms.Form {
 	}
 
 	private void toolStripComboBox1_SelectedIndexChanged(object sender, System.EventArgs e) {
-		String mm="",yy="";
+		String id="",name="";
 		shouru.Text ="";
 		zhichu.Text ="";
 		// The selected display text is looked up again among the bound rows to get its id in
-		// column 0; if nothing matches, mm stays empty and the filter is skipped.
+		// column 0; if nothing matches, id stays empty and the filter is skipped.
 		for (int i=0;i<this.toolStripComboBox1.Items.Count ;i++)
 		{
 			DataRowView dr = (DataRowView)this.toolStripComboBox1.Items[i];
-			yy=dr.Row.ItemArray[1].ToString();
-			if (yy==this.toolStripComboBox1 .ComboBox .SelectedValue .ToString()) 
+			name=dr.Row.ItemArray[1].ToString();
+			if (name==this.toolStripComboBox1 .ComboBox .SelectedValue .ToString()) 
 			{
-				mm=dr.Row.ItemArray[0].ToString();
+				id=dr.Row.ItemArray[0].ToString();
 				break;
 			}
 				
 		}
-		if (mm==""||yy=="") return;
+		if (id==""||name=="") return;
 
 		sqlAccess.Connection =new OleDbConnection (sqlAccess.dbconnstring);
 		sqlAccess.Connection.Open ();		
-		GridStyle . Grid_initialize (c1FlexGrid1,mm,"收支");
-		if (yy=="收入")
+		GridStyle . Grid_initialize (c1FlexGrid1,id,"收支");
+		if (name=="收入")
 		{
 			sqlAccess.Connection .Open();	
 			GridStyle . Grid_initialize("收入","select sum(金额) from 收支明细 where 收支=1");
@@ -687,7 +687,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 			// current culture, and the expense view does the same for income.
 			sqlAccess.zhichu =System.Convert.ToDecimal("0").ToString ("C2");
 		}
-		else if (yy=="支出")
+		else if (name=="支出")
 		{
 			sqlAccess.Connection.Open ();	
 			GridStyle . Grid_initialize("支出","select sum(金额) from 收支明细 where 收支=2");
@@ -699,31 +699,31 @@ public class 收支明细 : System.Windows.Forms.Form {
 	}
 
 	private void toolStripComboBox2_SelectedIndexChanged(object sender, System.EventArgs e) {
-		String mm="",yy="";
+		String id="",name="";
 		shouru.Text ="";
 		zhichu.Text ="";
 		for (int i=0;i<this.toolStripComboBox2.Items.Count ;i++)
 		{
 			DataRowView dr = (DataRowView)this.toolStripComboBox2.Items[i];
-			yy=dr.Row.ItemArray[1].ToString();
-			if (yy==this.toolStripComboBox2 .ComboBox .SelectedValue .ToString()) 
+			name=dr.Row.ItemArray[1].ToString();
+			if (name==this.toolStripComboBox2 .ComboBox .SelectedValue .ToString()) 
 			{
-				mm=dr.Row.ItemArray[0].ToString();
+				id=dr.Row.ItemArray[0].ToString();
 				break;
 			}
 				
 		}
-		if (mm==""||yy=="") return;
+		if (id==""||name=="") return;
 
 		sqlAccess.Connection =new OleDbConnection (sqlAccess.dbconnstring);
 		sqlAccess.Connection.Open ();		
-		GridStyle . Grid_initialize (c1FlexGrid1,mm,"项目");
+		GridStyle . Grid_initialize (c1FlexGrid1,id,"项目");
 		sqlAccess.Connection.Open ();	
 		// The id from the bound table is put straight into the SQL text, so the id column must be
 		// numeric for this comparison to work.
-		GridStyle . Grid_initialize("收入","select sum(金额) from 收支明细 where 收支=1 and 项目="+mm);
+		GridStyle . Grid_initialize("收入","select sum(金额) from 收支明细 where 收支=1 and 项目="+id);
 		sqlAccess.Connection.Open ();	
-		GridStyle . Grid_initialize("支出","select sum(金额) from 收支明细 where 收支=2 and 项目="+mm);
+		GridStyle . Grid_initialize("支出","select sum(金额) from 收支明细 where 收支=2 and 项目="+id);
 		this.shouru.Text =sqlAccess.shouru  ;
 		this.zhichu.Text =sqlAccess.zhichu  ;
 
@@ -751,19 +751,19 @@ public class 收支明细 : System.Windows.Forms.Form {
 	private void tbexport_Click(object sender, System.EventArgs e) {
 		try 
 		{	
-			System.Windows.Forms.SaveFileDialog ld =new System.Windows.Forms.SaveFileDialog ();
-			ld.Filter = "Excel格式 (*.xls)|*.xls";
+			System.Windows.Forms.SaveFileDialog dialog =new System.Windows.Forms.SaveFileDialog ();
+			dialog.Filter = "Excel格式 (*.xls)|*.xls";
 
-			ld.FilterIndex = 0 ;
-			ld.RestoreDirectory = true;
-			ld.CreatePrompt = true;
-			ld.Title = "导出到Excel。。。";
-			ld.ShowDialog();
+			dialog.FilterIndex = 0 ;
+			dialog.RestoreDirectory = true;
+			dialog.CreatePrompt = true;
+			dialog.Title = "导出到Excel。。。";
+			dialog.ShowDialog();
 			// Cancelling the dialog leaves FileName empty, which ends the export before any file
 			// is opened.
-			if (ld.FileName =="") return ;
+			if (dialog.FileName =="") return ;
 			System.IO.Stream  myStream ;
-			myStream = ld.OpenFile();
+			myStream = dialog.OpenFile();
 
 			// Encoding.GetEncoding(0) selects the system's default ANSI code page, so the exported
 			// text matches the locale it was written in.
@@ -772,16 +772,16 @@ public class 收支明细 : System.Windows.Forms.Form {
 			{
 				for (int i = 0; i <c1FlexGrid1.Rows.Count ; i++) 
 				{
-					String temp="";
+					String line="";
 					// The export starts at column 3, so columns 0 to 2, which hold the row state
 					// and other leading fields, are left out. Line breaks inside cells are
 					// flattened so every grid row stays on one tab-separated line.
 					for (int j = 3; j <c1FlexGrid1.Cols.Count ; j++) 
 					{
-						if (j>3)	temp+="\t";
-						temp+= System.Convert.ToString(c1FlexGrid1[i,j]).Replace("\r\n"," ");
+						if (j>3)	line+="\t";
+						line+= System.Convert.ToString(c1FlexGrid1[i,j]).Replace("\r\n"," ");
 					}
-					sw.WriteLine(temp );
+					sw.WriteLine(line );
 				}
 				sw.Close() ;
 				myStream.Close() ;
@@ -834,11 +834,11 @@ public class 收支明细 : System.Windows.Forms.Form {
 		// A grid holding only the header row closes with no prompt, even when savetip is set.
 		if (this.c1FlexGrid1 .Rows.Count <=1) return ;
 		c1FlexGrid1.Select (1,2);
-		String a = "";
+		String answer = "";
 		if (sqlAccess.savetip==true)
 		{
-			a = MessageBox.Show("是否保存对“收支表”的更改？\n\n点[是]保存\n\n点[否]不保存\n\n点[取消]继续编辑数据","提示",MessageBoxButtons.YesNoCancel,MessageBoxIcon.Question,MessageBoxDefaultButton.Button1).ToString() ;
-			if (a=="Yes")
+			answer = MessageBox.Show("是否保存对“收支表”的更改？\n\n点[是]保存\n\n点[否]不保存\n\n点[取消]继续编辑数据","提示",MessageBoxButtons.YesNoCancel,MessageBoxIcon.Question,MessageBoxDefaultButton.Button1).ToString() ;
+			if (answer=="Yes")
 			{
 				GridEdit . GridSave(c1FlexGrid1);
 				// A save that leaves savetip set cancels the close, so the user is not sent away
@@ -849,12 +849,12 @@ public class 收支明细 : System.Windows.Forms.Form {
 					return ;
 				}
 			}
-			else if (a=="Cancel")
+			else if (answer=="Cancel")
 			{
 				e.Cancel =true ;
 				return ;
 			}
-			else if (a=="No")
+			else if (answer=="No")
 			{
 				sqlAccess.savetip=false;
 				e.Cancel =false ;
@@ -870,10 +870,10 @@ public class 收支明细 : System.Windows.Forms.Form {
 			sqlAccess.Connection =new OleDbConnection (sqlAccess.dbconnstring);
 			sqlAccess.Connection.Open ();		
 			 
-			System.Data.DataSet da = new System.Data.DataSet();
-			da=sqlAccess.selectdb("select id,项目 from 收支项目");
+			System.Data.DataSet ds = new System.Data.DataSet();
+			ds=sqlAccess.selectdb("select id,项目 from 收支项目");
 			System.Collections.Specialized.ListDictionary list= new System.Collections.Specialized.ListDictionary  ();
-			foreach (DataRow row in da.Tables[0].Rows)
+			foreach (DataRow row in ds.Tables[0].Rows)
 			{
 				list.Add(row[0].ToString().Trim(),row[1].ToString ().Trim());
 			}        
@@ -904,29 +904,29 @@ public class 收支明细 : System.Windows.Forms.Form {
 	}
 
 	private void toolStripComboBox3_SelectedIndexChanged(object sender, System.EventArgs e) {
-		String mm="",yy="";
+		String id="",name="";
 		shouru.Text ="";
 		zhichu.Text ="";
 		for (int i=0;i<this.toolStripComboBox3.Items.Count ;i++)
 		{
 			DataRowView dr = (DataRowView)this.toolStripComboBox3.Items[i];
-			yy=dr.Row.ItemArray[1].ToString();
-			if (yy==this.toolStripComboBox3 .ComboBox .SelectedValue .ToString()) 
+			name=dr.Row.ItemArray[1].ToString();
+			if (name==this.toolStripComboBox3 .ComboBox .SelectedValue .ToString()) 
 			{
-				mm=dr.Row.ItemArray[0].ToString();
+				id=dr.Row.ItemArray[0].ToString();
 				break;
 			}
 
 		}
-		if (mm==""||yy=="") return;
+		if (id==""||name=="") return;
 
 		sqlAccess.Connection =new OleDbConnection (sqlAccess.dbconnstring);
 		sqlAccess.Connection.Open ();		
-		GridStyle . Grid_initialize (c1FlexGrid1,mm,"用户");
+		GridStyle . Grid_initialize (c1FlexGrid1,id,"用户");
 		sqlAccess.Connection.Open ();	
-		GridStyle . Grid_initialize("收入","select sum(金额) from 收支明细 where 收支=1 and 用户编号="+mm);
+		GridStyle . Grid_initialize("收入","select sum(金额) from 收支明细 where 收支=1 and 用户编号="+id);
 		sqlAccess.Connection.Open ();	
-		GridStyle . Grid_initialize("支出","select sum(金额) from 收支明细 where 收支=2 and 用户编号="+mm);
+		GridStyle . Grid_initialize("支出","select sum(金额) from 收支明细 where 收支=2 and 用户编号="+id);
 		this.shouru.Text =sqlAccess.shouru  ;
 		this.zhichu.Text =sqlAccess.zhichu  ;
 	}

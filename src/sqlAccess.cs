@@ -166,18 +166,18 @@ namespace MyDBApp
                 // A new connection is created on every save and replaces the shared static one,
                 // which the other helpers then use.
                 Connection = new OleDbConnection(dbconnstring);
-                string s;
+                string querystr;
                 object[] queryvalues;
                 // Only an administrator's usertype is "√". That query has no parameters, so an
                 // empty array is passed.
                 if (usertype == "√")
                 {
-                    s = "select a.id,a.用户编号,a.日期,b.收支,a.金额,c.项目,a.摘要,a.备注说明 from 收支明细 a, 收支 b,收支项目 c where a.收支=b.id and a.项目=c.id order by a.id,a.用户编号";
+                    querystr = "select a.id,a.用户编号,a.日期,b.收支,a.金额,c.项目,a.摘要,a.备注说明 from 收支明细 a, 收支 b,收支项目 c where a.收支=b.id and a.项目=c.id order by a.id,a.用户编号";
                     queryvalues = new object[0];
                 }
                 else
                 {
-                    s = "select a.id,a.用户编号,a.日期,b.收支,a.金额,c.项目,a.摘要,a.备注说明 from 收支明细 a, 收支 b,收支项目 c where a.收支=b.id and a.项目=c.id and a.用户编号= ? order by a.id";
+                    querystr = "select a.id,a.用户编号,a.日期,b.收支,a.金额,c.项目,a.摘要,a.备注说明 from 收支明细 a, 收支 b,收支项目 c where a.收支=b.id and a.项目=c.id and a.用户编号= ? order by a.id";
                     queryvalues = new object[] { userid };
                 }
          
@@ -187,30 +187,30 @@ namespace MyDBApp
                 // pending action, column 1 the record id, and columns 2 to 8 the ledger fields.
                 for (int i = 1; i < Grid.Rows.Count; i++) //处理网格内的插入、修改与删除的update/insert/delete
                 {
-                    string jid="" ;   //name  
+                    string szid="" ;   //收支
                     string xmid="" ;  //子类
                    /////////////
-                    foreach (string ok in Grid.Cols[4].DataMap.Keys)  //收支列
+                    foreach (string key in Grid.Cols[4].DataMap.Keys)  //收支列
                     {
-                        if (Grid.Cols[4].DataMap[ok].ToString() == Grid[i, 4].ToString())
+                        if (Grid.Cols[4].DataMap[key].ToString() == Grid[i, 4].ToString())
                         {
-                            jid = ok;
+                            szid = key;
                         }
-                        else if (ok == Grid[i, 4].ToString())
+                        else if (key == Grid[i, 4].ToString())
                         {
-                            jid = ok;
+                            szid = key;
                         }
                     }
 
-                    foreach (string ok in Grid.Cols[6].DataMap.Keys)  //子类列
+                    foreach (string key in Grid.Cols[6].DataMap.Keys)  //子类列
                     {
-                        if (Grid.Cols[6].DataMap[ok].ToString() == Grid[i, 6].ToString())
+                        if (Grid.Cols[6].DataMap[key].ToString() == Grid[i, 6].ToString())
                         {
-                            xmid = ok;
+                            xmid = key;
                         }
-                        else if (ok == Grid[i, 6].ToString())
+                        else if (key == Grid[i, 6].ToString())
                         {
-                            xmid = ok;
+                            xmid = key;
                         }
                     }
                     // Every pending insert or update runs as its own command and is committed at
@@ -222,7 +222,7 @@ namespace MyDBApp
                         // sqlexec closes the shared connection after each command, so it has to be
                         // reopened before every call.
                         Connection.Open(); //打开连接
-                        if (!sqlexec(sqlstrins, Convert.ToString(Grid[i, 2]), Convert.ToString(Grid[i, 3]), jid, Grid[i, 5], xmid,
+                        if (!sqlexec(sqlstrins, Convert.ToString(Grid[i, 2]), Convert.ToString(Grid[i, 3]), szid, Grid[i, 5], xmid,
                             Convert.ToString(Grid[i, 7]), Convert.ToString(Grid[i, 8]))) { saved = false; continue; }
                         // Replaces the action marker with the row number, so a second save does
                         // not insert this row again. A row that failed keeps its marker.
@@ -237,7 +237,7 @@ namespace MyDBApp
                         Connection.Open(); //打开连接
                         // The values follow the placeholder order: six SET fields first, then the
                         // id for the WHERE clause last.
-                        if (!sqlexec(sqlstrupd, Convert.ToString(Grid[i, 3]), jid, Grid[i, 5], xmid,
+                        if (!sqlexec(sqlstrupd, Convert.ToString(Grid[i, 3]), szid, Grid[i, 5], xmid,
                             Convert.ToString(Grid[i, 7]), Convert.ToString(Grid[i, 8]), Grid[i, 1].ToString())) saved = false;
                     }
                     else if (Grid[i, 0].ToString() == "删除" )
@@ -277,7 +277,7 @@ namespace MyDBApp
               
                 // An administrator ("√") reloads every user's entries. Other users reload only
                 // rows whose user number equals userid.
-                sqlquery(Grid, s, queryvalues);      //重显刷新确保数据是最新的
+                sqlquery(Grid, querystr, queryvalues);      //重显刷新确保数据是最新的
                 // Any row that still says "删除" after the reload is removed from the display.
                 // Decrementing i keeps the row that shifts up into this index from being skipped.
                 for (int i = 1; i < Grid.Rows.Count; i++)
