@@ -546,7 +546,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 		{
 			// Column 8 is edited through the multiline textBox1 laid over the cell, because the
 			// grid's own editor shows only a single line of text.
-			if (c1FlexGrid1.Col==8) 
+			if (c1FlexGrid1.Col==(int)GridStyle.colname.备注说明) 
 			{
 				 this.textBox1.Visible =true;
 				this.textBox1.Width =this.c1FlexGrid1.Cols [this.c1FlexGrid1.Col ].WidthDisplay ;
@@ -650,7 +650,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 	/// position so the overlay tracks row height changes and vertical scrolling.
 	/// </summary>
 	private void timer1_Tick(object sender, System.EventArgs e) {
-		if (c1FlexGrid1.Col!=8) return ;
+		if (c1FlexGrid1.Col!=(int)GridStyle.colname.备注说明) return ;
 		realtextboxY();
 		this.textBox1 .Top =textboxY+c1FlexGrid1.Top+ 26;
 
@@ -776,9 +776,9 @@ public class 收支明细 : System.Windows.Forms.Form {
 					// The export starts at column 3, so columns 0 to 2, which hold the row state
 					// and other leading fields, are left out. Line breaks inside cells are
 					// flattened so every grid row stays on one tab-separated line.
-					for (int j = 3; j <c1FlexGrid1.Cols.Count ; j++) 
+					for (int j = (int)GridStyle.colname.日期; j <c1FlexGrid1.Cols.Count ; j++) 
 					{
-						if (j>3)	line+="\t";
+						if (j>(int)GridStyle.colname.日期)	line+="\t";
 						line+= System.Convert.ToString(c1FlexGrid1[i,j]).Replace("\r\n"," ");
 					}
 					sw.WriteLine(line );
@@ -865,7 +865,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 	private void c1FlexGrid1_BeforeEdit(object sender, C1.Win.C1FlexGrid.RowColEventArgs e) {
 		// The item map for column 6 is reloaded on every edit, so categories added elsewhere show
 		// up without reopening the form.
-		if (e.Col ==6) 
+		if (e.Col ==(int)GridStyle.colname.项目) 
 		{
 			sqlAccess.Connection =new OleDbConnection (sqlAccess.dbconnstring);
 			sqlAccess.Connection.Open ();		
@@ -877,8 +877,8 @@ public class 收支明细 : System.Windows.Forms.Form {
 			{
 				list.Add(row[0].ToString().Trim(),row[1].ToString ().Trim());
 			}        
-			c1FlexGrid1.Cols[6].DataMap =list;
-			c1FlexGrid1.Cols[6].TextAlign =C1.Win.C1FlexGrid.TextAlignEnum.CenterCenter ;
+			c1FlexGrid1.Cols[(int)GridStyle.colname.项目].DataMap =list;
+			c1FlexGrid1.Cols[(int)GridStyle.colname.项目].TextAlign =C1.Win.C1FlexGrid.TextAlignEnum.CenterCenter ;
 		}
 	}
 
@@ -888,7 +888,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 		decimal total=new decimal (0);
 		// Summing runs only while column 5 is current and at least two rows are selected; a single
 		// cell clears the label instead.
-		if (end-start<1||c1FlexGrid1.Col !=5)
+		if (end-start<1||c1FlexGrid1.Col !=(int)GridStyle.colname.金额)
 		{
 			this.toolStripLabel6.Text="" ;
 			return ;
@@ -898,7 +898,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 		{
 	
 		    // An empty amount counts as zero.
-		    total+=System.Convert.ToDecimal(c1FlexGrid1[i,5])  ;
+		    total+=System.Convert.ToDecimal(c1FlexGrid1[i,(int)GridStyle.colname.金额])  ;
 			this.toolStripLabel6.Text="    求和 = "+System.Convert.ToDecimal(total.ToString()).ToString ("C2")   ;
 		}
 	}

@@ -190,25 +190,25 @@ namespace MyDBApp
                     string szid="" ;   //收支
                     string xmid="" ;  //子类
                    /////////////
-                    foreach (string key in Grid.Cols[4].DataMap.Keys)  //收支列
+                    foreach (string key in Grid.Cols[(int)GridStyle.colname.收支].DataMap.Keys)  //收支列
                     {
-                        if (Grid.Cols[4].DataMap[key].ToString() == Grid[i, 4].ToString())
+                        if (Grid.Cols[(int)GridStyle.colname.收支].DataMap[key].ToString() == Grid[i, (int)GridStyle.colname.收支].ToString())
                         {
                             szid = key;
                         }
-                        else if (key == Grid[i, 4].ToString())
+                        else if (key == Grid[i, (int)GridStyle.colname.收支].ToString())
                         {
                             szid = key;
                         }
                     }
 
-                    foreach (string key in Grid.Cols[6].DataMap.Keys)  //子类列
+                    foreach (string key in Grid.Cols[(int)GridStyle.colname.项目].DataMap.Keys)  //子类列
                     {
-                        if (Grid.Cols[6].DataMap[key].ToString() == Grid[i, 6].ToString())
+                        if (Grid.Cols[(int)GridStyle.colname.项目].DataMap[key].ToString() == Grid[i, (int)GridStyle.colname.项目].ToString())
                         {
                             xmid = key;
                         }
-                        else if (key == Grid[i, 6].ToString())
+                        else if (key == Grid[i, (int)GridStyle.colname.项目].ToString())
                         {
                             xmid = key;
                         }
@@ -222,8 +222,8 @@ namespace MyDBApp
                         // sqlexec closes the shared connection after each command, so it has to be
                         // reopened before every call.
                         Connection.Open(); //打开连接
-                        if (!sqlexec(sqlstrins, Convert.ToString(Grid[i, 2]), Convert.ToString(Grid[i, 3]), szid, Grid[i, 5], xmid,
-                            Convert.ToString(Grid[i, 7]), Convert.ToString(Grid[i, 8]))) { saved = false; continue; }
+                        if (!sqlexec(sqlstrins, Convert.ToString(Grid[i, (int)GridStyle.colname.用户编号]), Convert.ToString(Grid[i, (int)GridStyle.colname.日期]), szid, Grid[i, (int)GridStyle.colname.金额], xmid,
+                            Convert.ToString(Grid[i, (int)GridStyle.colname.摘要]), Convert.ToString(Grid[i, (int)GridStyle.colname.备注说明]))) { saved = false; continue; }
                         // Replaces the action marker with the row number, so a second save does
                         // not insert this row again. A row that failed keeps its marker.
                         Grid[i, 0] = i;
@@ -237,8 +237,8 @@ namespace MyDBApp
                         Connection.Open(); //打开连接
                         // The values follow the placeholder order: six SET fields first, then the
                         // id for the WHERE clause last.
-                        if (!sqlexec(sqlstrupd, Convert.ToString(Grid[i, 3]), szid, Grid[i, 5], xmid,
-                            Convert.ToString(Grid[i, 7]), Convert.ToString(Grid[i, 8]), Grid[i, 1].ToString())) saved = false;
+                        if (!sqlexec(sqlstrupd, Convert.ToString(Grid[i, (int)GridStyle.colname.日期]), szid, Grid[i, (int)GridStyle.colname.金额], xmid,
+                            Convert.ToString(Grid[i, (int)GridStyle.colname.摘要]), Convert.ToString(Grid[i, (int)GridStyle.colname.备注说明]), Grid[i, (int)GridStyle.colname.id].ToString())) saved = false;
                     }
                     else if (Grid[i, 0].ToString() == "删除" )
                     {
@@ -252,7 +252,7 @@ namespace MyDBApp
                             sqlstrdel += " or id = ";
                         }
                         sqlstrdel += "?";
-                        delids.Add(Grid[i, 1].ToString());
+                        delids.Add(Grid[i, (int)GridStyle.colname.id].ToString());
                     }
 
 
