@@ -13,8 +13,6 @@ namespace MyDBApp
 		#region 初始化界面 令说就是初始化各个网格
 		public static void Grid_initialize(string textbox,string sqlstr )
 		{
-			DataSet ds = new DataSet();	//申请一个DataSet
-
 			string str1 = "";			//保存结果1
 			
 			// In this overload "×" marks the restricted user, and the total is narrowed by
@@ -23,7 +21,7 @@ namespace MyDBApp
 			{
 				sqlstr = sqlstr+" and 用户编号= "+sqlAccess.userid;
 			}
-			ds = sqlAccess.selectdb(sqlstr);
+			DataSet ds = sqlAccess.selectdb(sqlstr);	//申请一个DataSet
 					
 			// With no rows, the stored total is left unchanged. A NULL aggregate reads as an empty
 			// string, so it is shown as zero.
@@ -39,8 +37,7 @@ namespace MyDBApp
 				{
 					// "C2" formats with the current culture's currency symbol and two decimals.
 					// For example, 1234.5 shows as ¥1,234.50 under zh-CN.
-					decimal shouru=Convert.ToDecimal(str1);
-					sqlAccess.shouru = shouru.ToString("C2");
+					sqlAccess.shouru=Convert.ToDecimal(str1).ToString("C2");
 				}
 				else if(textbox == "支出")
 				{
@@ -53,8 +50,6 @@ namespace MyDBApp
 		{
 			try
 			{
-				DataSet ds = new DataSet();		//申请一个DataSet
-
 				string sqlStr = "";				//保存查询语句
 
 				// Only these four filter names build a query. Any other value leaves sqlStr empty,
@@ -132,7 +127,7 @@ namespace MyDBApp
 						(sqlAccess.usertype == "√" ? "" : " and a.用户编号= "+sqlAccess.userid)+" order by a.id";
 				}
 
-				ds = sqlAccess.selectdb(sqlStr);		// 响应按钮进行查询
+				DataSet ds = sqlAccess.selectdb(sqlStr);		// 响应按钮进行查询
 
 				GridEdit.SetDatainGrid(Grid,ds);		//加载网格
 			}
@@ -154,8 +149,6 @@ namespace MyDBApp
 
 		public static void Grid_initialize(C1.Win.C1FlexGrid.C1FlexGrid Grid,string qrystr)
 		{
-			DataSet ds = new DataSet();					//申请一个DataSet
-
 			// A null query string does not load data. It switches to layout-only mode, which sets
 			// the column types, lookups, widths and alignment.
 			if(qrystr != null)
@@ -179,7 +172,7 @@ namespace MyDBApp
 							"and a.用户编号= "+sqlAccess.userid+" order by a.id";
 					}
 					
-					ds = sqlAccess.selectdb(sqlStr);		// 响应按钮进行查询
+					DataSet ds = sqlAccess.selectdb(sqlStr);		// 响应按钮进行查询
 
 					GridEdit.SetDatainGrid(Grid,ds);		//加载网格
 				}
@@ -199,10 +192,8 @@ namespace MyDBApp
 				Grid.Cols[(int)colname.金额].DataType = typeof(decimal);
 
 				//为收支列、项目列加载数据映射
-				DataSet dsShouzhi = new DataSet();
-				DataSet dsXiangmu = new DataSet();
-				dsShouzhi = sqlAccess.selectdb("select id,收支 from 收支");
-				dsXiangmu = sqlAccess.selectdb("select id,项目 from 收支项目");
+				DataSet dsShouzhi = sqlAccess.selectdb("select id,收支 from 收支");
+				DataSet dsXiangmu = sqlAccess.selectdb("select id,项目 from 收支项目");
 				ListDictionary shouzhiMap = new ListDictionary();
 				ListDictionary xiangmuMap = new ListDictionary();
 				foreach(DataRow dr in dsShouzhi.Tables[0].Rows)

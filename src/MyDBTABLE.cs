@@ -685,13 +685,13 @@ public class 收支明细 : System.Windows.Forms.Form {
 			
 			// In the income view the expense total is shown as zero, formatted as currency in the
 			// current culture, and the expense view does the same for income.
-			sqlAccess.zhichu =System.Convert.ToDecimal("0").ToString ("C2");
+			sqlAccess.zhichu =decimal.Zero.ToString ("C2");
 		}
 		else if (name=="支出")
 		{
 			sqlAccess.Connection.Open ();	
 			GridStyle . Grid_initialize("支出","select sum(金额) from 收支明细 where 收支=2");
-			sqlAccess.shouru =System.Convert.ToDecimal("0").ToString ("C2");
+			sqlAccess.shouru =decimal.Zero.ToString ("C2");
 		}
 		this.shouru.Text =sqlAccess.shouru  ;
 		this.zhichu.Text =sqlAccess.zhichu  ;
@@ -870,8 +870,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 			sqlAccess.Connection =new OleDbConnection (sqlAccess.dbconnstring);
 			sqlAccess.Connection.Open ();		
 			 
-			System.Data.DataSet ds = new System.Data.DataSet();
-			ds=sqlAccess.selectdb("select id,项目 from 收支项目");
+			System.Data.DataSet ds=sqlAccess.selectdb("select id,项目 from 收支项目");
 			System.Collections.Specialized.ListDictionary list= new System.Collections.Specialized.ListDictionary  ();
 			foreach (DataRow row in ds.Tables[0].Rows)
 			{
@@ -899,7 +898,7 @@ public class 收支明细 : System.Windows.Forms.Form {
 	
 		    // An empty amount counts as zero.
 		    total+=System.Convert.ToDecimal(c1FlexGrid1[i,(int)GridStyle.colname.金额])  ;
-			this.toolStripLabel6.Text="    求和 = "+System.Convert.ToDecimal(total.ToString()).ToString ("C2")   ;
+			this.toolStripLabel6.Text="    求和 = "+total.ToString ("C2")   ;
 		}
 	}
 
